@@ -392,7 +392,7 @@ public class GameManager : MonoBehaviour
         PlayerPrefs.SetInt("DaysHaveNotEaten", daysHaventEaten);
         PlayerPrefs.SetInt("Points", points);
         PlayerPrefs.SetString("DisplayedStatus", displayedStatus);
-        for (int i = 1; i <= 17; i++)
+        for (int i = 1; i <= 18; i++)
         {
             PlayerPrefs.SetInt("ItemCode" + i.ToString(), itemQuantity["ItemCode" + i.ToString()]);
         }
