@@ -59,6 +59,7 @@ public class PlacesTests
         Use("Door");
         Do("wait 1.5");
         NPC walker = First<NPC>();
+        walker.sick = false;
         float x = walker.transform.position.x;
         int immunity = GameManager.instance.GetImmunity();
         Do("touch " + walker.name);

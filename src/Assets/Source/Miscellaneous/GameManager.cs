@@ -409,7 +409,7 @@ public class GameManager : MonoBehaviour
     //Load every data onto player prefs
     private void Load()
     {
-        if (PlayerPrefs.GetInt("Language", 0) == 1) engLang = true;
+        if (PlayerPrefs.GetInt("English", 0) == 1) engLang = true;
         HP = PlayerPrefs.GetInt("Health", 100);
         maxHP = PlayerPrefs.GetInt("MaxHP", 100);
         immunity = PlayerPrefs.GetInt("Immunity", 100);
