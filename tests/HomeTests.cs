@@ -127,17 +127,18 @@ public class HomeTests
     [Fact]
     public void SleepStartsTheNextDayAndSaves_Day15EndsTheGame()
     {
-        Continue("DaysCount=3", "ItemCode18=2", "Fatigue=50", "Health=80", "Points=7");
+        Continue("DaysCount=3", "ItemCode18=2", "ItemCode9=1", "ItemCode8=1", "Fatigue=50", "Health=80", "Points=7");
+        Use("Kitchen");
+        Do("click Recipe15");
         Use("Bed");
         string screen = Look();
-        Assert.Contains("Health: slider 68/100\nImmunity: slider 100/100\nFatigue: slider 35/100\nHygiene: slider 90/100", screen);
+        Assert.Contains("Health: slider 88/100\nImmunity: slider 100/100\nFatigue: slider 30/100\nHygiene: slider 90/100", screen);
         Assert.Contains("Days: 4 days passed", screen);
         Assert.Equal(4, PlayerPrefs.GetInt("DaysCount"));
-        Assert.Equal(47, PlayerPrefs.GetInt("Points"));
-        Assert.Equal(2, PlayerPrefs.GetInt("ItemCode18"));
+        Assert.Equal(69, PlayerPrefs.GetInt("Points"));
 
         Do("key Escape", "click Menu", "click Continue", "wait 1.5", "touch Kitchen", "key E");
-        Assert.Contains("Recipe15Item18: Food18 2/1", Look());
+        Assert.Contains("Recipe15Item18: Food18 1/1", Look());
 
         Continue("DaysCount=14");
         Use("Bed");
