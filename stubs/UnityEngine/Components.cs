@@ -72,9 +72,6 @@ namespace UnityEngine
         public void SetTrigger(string name) => parameters[name] = true;
         public void Play(string stateName) => state = stateName;
 
-        public bool GetBool(string name) => parameters.TryGetValue(name, out object v) && (bool)v;
-        public float GetFloat(string name) => parameters.TryGetValue(name, out object v) ? (float)v : 0;
-
         internal override void Copied() => parameters = new Dictionary<string, object>(parameters);
     }
 

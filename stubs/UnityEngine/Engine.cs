@@ -142,7 +142,7 @@ namespace UnityEngine
             foreach (GameObject o in built)
                 if (o.transform.parent == null && o.activeSelf)
                     Wake(o);
-            SceneManager.Loaded(Scene);
+            SceneManager.Loaded();
         }
 
         internal static void Created(GameObject o)

@@ -49,16 +49,7 @@ namespace UnityEngine.Events
 
     public class UnityEvent : UnityEventBase
     {
-        readonly List<Action> listeners = new List<Action>();
-
-        public void AddListener(Action call) => listeners.Add(call);
-
-        public void Invoke()
-        {
-            InvokeCalls(null, false);
-            foreach (Action listener in listeners.ToList())
-                listener();
-        }
+        public void Invoke() => InvokeCalls(null, false);
     }
 
     public class UnityEvent<T0> : UnityEventBase

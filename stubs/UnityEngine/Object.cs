@@ -77,7 +77,6 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         public override string name { get => gameObject.name; set => gameObject.name = value; }
         public Transform transform => gameObject.transform;
-        public string tag => gameObject.tag;
         internal override bool Gone => destroyed || gameObject.destroyed;
 
         public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();

@@ -3,15 +3,11 @@ using System;
 
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene
-    {
-        public int buildIndex { get; internal set; }
-    }
+    public struct Scene { }
 
     public enum LoadSceneMode
     {
-        Single,
-        Additive
+        Single
     }
 
     public static class SceneManager
@@ -21,7 +17,7 @@ namespace UnityEngine.SceneManagement
         // Takes effect at the end of the frame.
         public static void LoadScene(int sceneBuildIndex) => Engine.LoadScene(sceneBuildIndex);
 
-        internal static void Loaded(int index) => sceneLoaded?.Invoke(new Scene { buildIndex = index }, LoadSceneMode.Single);
+        internal static void Loaded() => sceneLoaded?.Invoke(new Scene(), LoadSceneMode.Single);
         internal static void Clear() => sceneLoaded = null;
     }
 }
