@@ -8,7 +8,7 @@ using UnityEngine.UI;
 public static class Scenes
 {
     //The items on sale: 6 mask, 7 vitamin, 10 hand sanitizer, the rest food
-    public static readonly ScriptableItems[] items = Enumerable.Range(0, 19).Select(Item).ToArray();
+    static readonly ScriptableItems[] items = Enumerable.Range(0, 19).Select(Item).ToArray();
 
     //What each of MakeFood's recipes uses, by item code
     static readonly int[][] recipes =

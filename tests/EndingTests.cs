@@ -18,6 +18,7 @@ public class EndingTests
         Assert.Contains("AchievementTitle: Achievement 1\nAchievementText: You earned achievement 1\nAchievementEnd: button", Look());
         Assert.DoesNotContain("Score", Look());
         Assert.Contains("AchievementTitle: Achievement 8\n", Do("click AchievementEnd") + Look());
+        Assert.DoesNotContain("Achievement 1\n", Look());
         Assert.Contains("AchievementTitle: Achievement 11\n", Do("click AchievementEnd") + Look());
         Do("click AchievementEnd", "click Achievements");
         string menu = Look();
