@@ -166,8 +166,7 @@ namespace UnityEngine
                 Wake(o);
             else
                 foreach (GameObject g in Tree(o, true))
-                    foreach (Coroutine c in coroutines)
-                        c.stopped |= ReferenceEquals(c.owner.gameObject, g);
+                    StopCoroutines(g);
         }
 
         // Awake once and OnEnable at each activation, for every object of the tree that is now active.
@@ -192,8 +191,7 @@ namespace UnityEngine
                 b.awoken = true;
                 Send(b, "Awake");
             }
-            if (b.enabled && !b.Gone)
-                Send(b, "OnEnable");
+            Send(b, "OnEnable");
         }
 
         internal static void Destroy(GameObject root)
@@ -202,10 +200,16 @@ namespace UnityEngine
             {
                 o.destroyed = true;
                 objects.Remove(o);
-                foreach (Coroutine c in coroutines)
-                    c.stopped |= ReferenceEquals(c.owner.gameObject, o);
+                StopCoroutines(o);
             }
             root.transform.SetParent(null);
+        }
+
+        // A behaviour's coroutines end when its object is deactivated or destroyed.
+        static void StopCoroutines(GameObject o)
+        {
+            foreach (Coroutine c in coroutines)
+                c.stopped |= ReferenceEquals(c.owner.gameObject, o);
         }
 
         // The object and its children; with activeOnly, only those active in the hierarchy.
