@@ -98,7 +98,7 @@ public static class Game
             if (image != null)
                 screen.Append(o.name + ": image " + image.sprite?.name + "\n");
             if (sprite != null)
-                screen.Append(o.name + ": sprite " + sprite.sprite?.name + "\n");
+                screen.Append(o.name + ": sprite " + sprite.sprite?.name + " at " + Place(o.transform.position.x) + ", " + Place(o.transform.position.y) + "\n");
             if (button != null)
                 screen.Append(o.name + ": button" + (button.interactable ? "" : " (cannot be clicked)") + "\n");
             if (toggle != null)
@@ -123,6 +123,9 @@ public static class Game
     }
 
     static GameObject Find(string name) => Shown().FirstOrDefault(o => o.name == name);
+
+    //A coordinate with at most one decimal, and no minus on a zero
+    static string Place(float coordinate) => ((float)Math.Round(coordinate, 1) + 0f).ToString(CultureInfo.InvariantCulture);
 
     static float Number(string word) => float.Parse(word, CultureInfo.InvariantCulture);
 

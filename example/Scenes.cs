@@ -316,6 +316,7 @@ public static class Scenes
     {
         GameObject o = Go("Player");
         o.tag = "Player";
+        o.AddComponent<SpriteRenderer>().sprite = new Sprite("Player");
         PlayerMovement p = o.AddComponent<PlayerMovement>();
         o.AddComponent<Rigidbody2D>();
         o.AddComponent<Animator>();
@@ -332,6 +333,7 @@ public static class Scenes
     {
         GameObject o = Go(name);
         o.AddComponent<NPC>();
+        o.AddComponent<SpriteRenderer>().sprite = new Sprite(name);
         o.AddComponent<Animator>();
         o.AddComponent<Rigidbody2D>();
         o.AddComponent<BoxCollider2D>().isTrigger = true;

@@ -19,11 +19,11 @@ public class HomeTests
     {
         Start();
         Do("click NewGame", "walk 1 0 0.5");
-        Assert.Equal(0, PlayerMovement.instance.transform.position.x);
+        Assert.Contains("Player: sprite Player at 0, 0\n", Look());
         Do("wait 1", "walk 1 0 1");
-        Assert.Equal(10, PlayerMovement.instance.transform.position.x, 0.5);
+        Assert.Contains("Player: sprite Player at 10, 0\n", Look());
         Do("walk 0 -1 0.5");
-        Assert.Equal(-5, PlayerMovement.instance.transform.position.y, 0.5);
+        Assert.Contains("Player: sprite Player at 10, -5\n", Look());
     }
 
     [Fact]
