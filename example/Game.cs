@@ -34,15 +34,21 @@ public static class Game
             case "click":
                 return Click(name);
             case "slide":
+                if (!Numbers(words, 2, 1))
+                    return "usage: slide NAME VALUE\n";
                 Slider slider = Find(name)?.GetComponent<Slider>();
                 if (slider == null)
                     return "nothing called " + name + " to slide\n";
                 slider.value = Number(words[2]);
                 break;
             case "key":
-                Engine.Press(Enum.Parse<KeyCode>(name, true));
+                if (!Enum.TryParse(name, true, out KeyCode key))
+                    return "usage: key E|Escape\n";
+                Engine.Press(key);
                 break;
             case "walk":
+                if (!Numbers(words, 1, 3))
+                    return "usage: walk X Y SECONDS\n";
                 Engine.Hold(Number(words[1]), Number(words[2]));
                 Run(Number(words[3]));
                 Engine.Hold(0, 0);
@@ -55,6 +61,8 @@ public static class Game
                 Engine.Touch(Shown().First(o => o.CompareTag("Player")), other, words[0] == "touch");
                 break;
             case "wait":
+                if (!Numbers(words, 1, 1))
+                    return "usage: wait SECONDS\n";
                 Run(Number(name));
                 return "";
             default:
@@ -128,6 +136,10 @@ public static class Game
     static string Place(float coordinate) => ((float)Math.Round(coordinate, 1) + 0f).ToString(CultureInfo.InvariantCulture);
 
     static float Number(string word) => float.Parse(word, CultureInfo.InvariantCulture);
+
+    //Whether the words from the first given on are that many numbers, as Number reads them
+    static bool Numbers(string[] words, int first, int count) =>
+        words.Length >= first + count && words.Skip(first).Take(count).All(w => float.TryParse(w, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _));
 
     static void Run(float seconds)
     {

@@ -24,6 +24,7 @@ public class HomeTests
         Assert.Contains("Player: sprite Player at 10, 0\n", Look());
         Do("walk 0 -1 0.5");
         Assert.Contains("Player: sprite Player at 10, -5\n", Look());
+        Assert.Equal("usage: walk X Y SECONDS\nusage: wait SECONDS\nusage: key E|Escape\n", Do("walk 0 -1", "wait", "key"));
     }
 
     [Fact]
@@ -70,17 +71,20 @@ public class HomeTests
         Do("click Shower", "wait 3");
         Assert.Contains("Hygiene: slider 100/100", Look());
         Assert.Equal(GameManager.Status.Healthy, GameManager.instance.status);
+        Assert.Equal(15, GameManager.points);
 
         Use("Bathroom");
         Do("click Shower");
         Assert.Contains("Again: Again? / Lagi?", Look());
         Do("click No");
         Assert.DoesNotContain("Again", Look());
+        Assert.Equal(15, GameManager.points);
 
         Continue("Hygiene=50", "Status=1");
         Use("Bathroom");
         Do("click WashHands", "wait 3");
         Assert.Contains("Hygiene: slider 57/100", Look());
+        Assert.Equal(12, GameManager.points);
         Assert.Equal(GameManager.Status.Healthy, GameManager.instance.status);
     }
 

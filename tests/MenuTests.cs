@@ -69,6 +69,7 @@ public class MenuTests
         Assert.Contains("Sfx: toggle on\nMusicVolume: slider 2/5", screen);
         Assert.Contains("English: toggle off", screen);
 
+        Assert.Equal("usage: slide NAME VALUE\n", Do("slide SfxVolume"));
         Do("slide SfxVolume 1");
         Assert.Contains("sound Click volume 0.2\n", Do("click Save") + Look());
         Assert.Equal(0.2f, PlayerPrefs.GetFloat("SfxVolume"));

@@ -142,15 +142,15 @@ public class HomeItemManager : MonoBehaviour
                 {
                     temp = Showering;
                     verificationCanvas.SetActive(true);
+                }
+                else
+                {
+                    Showering();
                     if (!GameManager._S)
                     {
                         GameManager._S = true;
                         GameManager.points += 15;
                     }
-                }
-                else
-                {
-                    Showering();
                 }
                 break;
             case 2:
@@ -159,15 +159,15 @@ public class HomeItemManager : MonoBehaviour
 
                     temp = HandWashing;
                     verificationCanvas.SetActive(true);
+                }
+                else
+                {
+                    HandWashing();
                     if (!GameManager._CT)
                     {
                         GameManager._CT = true;
                         GameManager.points += 12;
                     }
-                }
-                else
-                {
-                    HandWashing();
                 }
                 break;
         }
