@@ -11,15 +11,15 @@ public class CarSpawner : MonoBehaviour
     public float spawnDelay;
     public float despawnDelay;
 
-    private Queue<GameObject>[] NPCPool = new Queue<GameObject>[2];
+    private Queue<GameObject>[] carPool = new Queue<GameObject>[2];
 
     void Start() {
         for (int i = 0; i < 2; i++) {
-            NPCPool[i] = new Queue<GameObject>();
+            carPool[i] = new Queue<GameObject>();
             for (int j = 0; j < 15; j++) { //Poolsize 
                 GameObject obj = Instantiate(CarPrefab[i]);
                 obj.SetActive(false);
-                NPCPool[i].Enqueue(obj);
+                carPool[i].Enqueue(obj);
             }
         }
 
@@ -31,20 +31,20 @@ public class CarSpawner : MonoBehaviour
         for (int i = 0; i < length; i++) {
             int orientation = Random.Range(0, 2);
             int CarType = Random.Range(0, 2);
-            GameObject NPC = NPCPool[CarType].Dequeue();
-            NPC.SetActive(true);
-            StartCoroutine(Despawn(NPC));
+            GameObject car = carPool[CarType].Dequeue();
+            car.SetActive(true);
+            StartCoroutine(Despawn(car));
 
-            NPC.GetComponent<SpriteRenderer>().flipX = orientation % 2 == 0;
+            car.GetComponent<SpriteRenderer>().flipX = orientation % 2 == 0;
 
             float offsetX = orientation % 2 == 0 ? -i*10 : +i*10;
 
-            NPC.transform.position = new Vector3(spawnPos[orientation].position.x + offsetX, spawnPos[orientation].position.y,
+            car.transform.position = new Vector3(spawnPos[orientation].position.x + offsetX, spawnPos[orientation].position.y,
                 spawnPos[orientation].position.y / 2);
-            NPC.GetComponent<Rigidbody2D>().velocity = new Vector2(
+            car.GetComponent<Rigidbody2D>().velocity = new Vector2(
                     orientation % 2 == 0 ? - Random.Range(minSpeed, maxSpeed) : Random.Range(minSpeed, maxSpeed), 0);
                     
-            NPCPool[CarType].Enqueue(NPC);
+            carPool[CarType].Enqueue(car);
         }
     }
 
@@ -59,19 +59,19 @@ public class CarSpawner : MonoBehaviour
 
             int orientation = Random.Range(0, 2);
             int CarType = Random.Range(0, 2);
-            GameObject NPC = NPCPool[CarType].Dequeue();
-            NPC.SetActive(true);
-            StartCoroutine(Despawn(NPC));
+            GameObject car = carPool[CarType].Dequeue();
+            car.SetActive(true);
+            StartCoroutine(Despawn(car));
 
-            NPC.GetComponent<SpriteRenderer>().flipX = orientation % 2 == 0;
+            car.GetComponent<SpriteRenderer>().flipX = orientation % 2 == 0;
 
             float offsetX = Random.Range(-1.3f, 1.3f);
-            NPC.transform.position = new Vector3(spawnPos[orientation].position.x + offsetX, spawnPos[orientation].position.y,
+            car.transform.position = new Vector3(spawnPos[orientation].position.x + offsetX, spawnPos[orientation].position.y,
                 spawnPos[orientation].position.y / 2);
-            NPC.GetComponent<Rigidbody2D>().velocity = new Vector2(
+            car.GetComponent<Rigidbody2D>().velocity = new Vector2(
                     orientation % 2 == 0 ? - Random.Range(minSpeed, maxSpeed) : Random.Range(minSpeed, maxSpeed), 0);
                 
-            NPCPool[CarType].Enqueue(NPC);
+            carPool[CarType].Enqueue(car);
 
             yield return new WaitForSeconds(spawnDelay);
         }
