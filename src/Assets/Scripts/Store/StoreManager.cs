@@ -45,15 +45,15 @@ public class StoreManager : MonoBehaviour
     public BoxCollider2D kasir;
     public AudioClip cashier;
     private int totalPrice;
-    private int temp1, temp2, temp3;
+    private int sanitizerCount, maskCount, vitaminCount;
 
     private void Awake() {
         instance = this;
         shoppingList = new List<ShoppingList>();
         totalPrice = 0;
-        temp1 = GameManager.t1;
-        temp2 = GameManager.t2;
-        temp3 = GameManager.t3;
+        sanitizerCount = GameManager.sanitizersBought;
+        maskCount = GameManager.masksBought;
+        vitaminCount = GameManager.vitaminsBought;
     }
 
     public void SetUIImage(Sprite image) {
@@ -88,16 +88,16 @@ public class StoreManager : MonoBehaviour
                 if (GameManager.instance.itemQuantity.ContainsKey("ItemCode"+shoppingList[i].item.itemCode)) {
                     GameManager.instance.itemQuantity["ItemCode"+shoppingList[i].item.itemCode] += quantity;
                     if (shoppingList[i].item.itemCode == 10) {
-                        GameManager.t1 += quantity;
-                        temp1 += quantity;
+                        GameManager.sanitizersBought += quantity;
+                        sanitizerCount += quantity;
                     }
                     if (shoppingList[i].item.itemCode == 6) {
-                        GameManager.t2 += quantity;
-                        temp2 += quantity;
+                        GameManager.masksBought += quantity;
+                        maskCount += quantity;
                     }
                     if (shoppingList[i].item.itemCode == 7) {
-                        GameManager.t3 += quantity;
-                        temp3 += quantity;
+                        GameManager.vitaminsBought += quantity;
+                        vitaminCount += quantity;
                     }
                 }
                 else {
@@ -152,13 +152,13 @@ public class StoreManager : MonoBehaviour
         for (int i = 0; i < listSize; i++) {
             if (shoppingList[i].item.itemCode == item.itemCode) {
                 if (item.itemCode == 10) {
-                    temp1--;
+                    sanitizerCount--;
                 }
                 if (item.itemCode == 6) {
-                    temp2--;
+                    maskCount--;
                 }
                 if (item.itemCode == 7) {
-                    temp3--;
+                    vitaminCount--;
                 }
 
                 ShoppingList panelItem = shoppingList[i];
@@ -192,25 +192,25 @@ public class StoreManager : MonoBehaviour
 
     public void AddItemToList(ScriptableItems item) {
         if (item.itemCode == 10) {
-            if (temp1 > 2) {
+            if (sanitizerCount > 2) {
                 BukaPanelBorong("hand sanitizer");
                 return;
             }
-            temp1++;
+            sanitizerCount++;
         }
         if (item.itemCode == 6) {
-            if (temp2 > 2) {
+            if (maskCount > 2) {
                 BukaPanelBorong(GameManager.engLang ? "mask" : "masker");
                 return;
             }
-            temp2++;
+            maskCount++;
         }
         if (item.itemCode == 7) {
-            if (temp3 > 2) {
+            if (vitaminCount > 2) {
                 BukaPanelBorong("vitamin");
                 return;
             }
-            temp3++;
+            vitaminCount++;
         }
         if (totalPrice == 0) {
             EnableBarrier(true);

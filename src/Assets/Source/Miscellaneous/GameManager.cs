@@ -93,7 +93,7 @@ public class GameManager : MonoBehaviour
     //Handling input from other class for regulating the gameplay
     public static bool pause;
     public static bool checkedUp, bumped, broke;
-    public static int points, t1, t2, t3;
+    public static int points, sanitizersBought, masksBought, vitaminsBought;
 
     //Handling input from other class for displaying necessary stuff
     public Slider sliderHP, sliderImm, sliderFtg, sliderHyg;
@@ -112,9 +112,9 @@ public class GameManager : MonoBehaviour
     private void Start()
     {
         //Assign default values
-        t1 = 0;
-        t2 = 0;
-        t3 = 0;
+        sanitizersBought = 0;
+        masksBought = 0;
+        vitaminsBought = 0;
         _CT = false;
         _HS = false;
         _M = false;
@@ -473,9 +473,9 @@ public class GameManager : MonoBehaviour
     //Go to bed
     public void Sleep()
     {
-        t1 = 0;
-        t2 = 0;
-        t3 = 0;
+        sanitizersBought = 0;
+        masksBought = 0;
+        vitaminsBought = 0;
         _CT = false;
         _HS = false;
         _M = false;
